@@ -8,6 +8,8 @@ public class AdManager : MonoBehaviour
 {
     public bool testMode;
     public string bannerId1 = "PUT_YOUR_BANNER";
+    public string interstitialId1 = "PUT_YOUR_INTERSTITIAL";
+    public string rewardedVideoId1 = "PUT_YOUR_REWARDED_VIDEO";
     public string testDeviceId = string.Empty;
 
     public static AdManager Instance
@@ -15,6 +17,8 @@ public class AdManager : MonoBehaviour
         get;
         set;
     }
+    private InterstitialAd interstitial;
+
     void Start()
     {
         Instance = this;
@@ -22,13 +26,43 @@ public class AdManager : MonoBehaviour
         // The banner is requested once at the top of the screen; Instance points at this object,
         // which survives scene loads.
         BannerView bannerView = new BannerView(bannerId1, AdSize.Banner, AdPosition.Top);
-        AdRequest request;
+        bannerView.LoadAd(CreateRequest());
+        RequestInterstitial();
+        RewardBasedVideoAd.Instance.LoadAd(CreateRequest(), rewardedVideoId1);
+
+    }
+
+    private AdRequest CreateRequest()
+    {
         // Test mode adds testDeviceId to the request.
         if (testMode)
-            request = new AdRequest.Builder().AddTestDevice(testDeviceId).Build();
+            return new AdRequest.Builder().AddTestDevice(testDeviceId).Build();
         else
-            request = new AdRequest.Builder().Build();
-        bannerView.LoadAd(request);
+            return new AdRequest.Builder().Build();
+    }
 
+    private void RequestInterstitial()
+    {
+        interstitial = new InterstitialAd(interstitialId1);
+        interstitial.LoadAd(CreateRequest());
+    }
+
+    // An ad is shown once; the next one is loaded as it is shown.
+    public void ShowInterstitial()
+    {
+        if (interstitial.IsLoaded())
+        {
+            interstitial.Show();
+            RequestInterstitial();
+        }
+    }
+
+    public void ShowRewardedVideo()
+    {
+        if (RewardBasedVideoAd.Instance.IsLoaded())
+        {
+            RewardBasedVideoAd.Instance.Show();
+            RewardBasedVideoAd.Instance.LoadAd(CreateRequest(), rewardedVideoId1);
+        }
     }
 }

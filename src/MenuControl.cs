@@ -69,7 +69,6 @@ public class MenuControl : MonoBehaviour
     }
     public void ShowAdRewardedVideo()
     {
-        
-      
+        AdManager.Instance.ShowRewardedVideo();
     }
 }

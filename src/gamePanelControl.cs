@@ -74,10 +74,11 @@ public class gamePanelControl : MonoBehaviour {
 	}
 
 	public void ShowAdRewardedVideo(){
-		
+		AdManager.Instance.ShowRewardedVideo ();
 	}
 
 	IEnumerator WaitAndShow(float v){
 		yield return new WaitForSeconds (v);
+		AdManager.Instance.ShowInterstitial ();
 	}
 }

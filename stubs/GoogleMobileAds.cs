@@ -45,4 +45,49 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest request) => Engine.Output.Add($"ad: banner {adUnitId} {adSize} at {position}, {request}");
     }
+
+    /// <summary>An interstitial or a rewarded video: loaded by a request, then shown once.</summary>
+    public abstract class FullScreenAd
+    {
+        readonly string kind;
+        protected string adUnitId;
+        bool loaded;
+
+        protected FullScreenAd(string kind) => this.kind = kind;
+
+        protected void Load(AdRequest request)
+        {
+            loaded = true;
+            Engine.Output.Add($"ad: {kind} {adUnitId} loaded, {request}");
+        }
+
+        public bool IsLoaded() => loaded;
+
+        public void Show()
+        {
+            if (loaded)
+                Engine.Output.Add($"ad: {kind} {adUnitId} shown");
+            loaded = false;
+        }
+    }
+
+    public class InterstitialAd : FullScreenAd
+    {
+        public InterstitialAd(string adUnitId) : base("interstitial") => this.adUnitId = adUnitId;
+
+        public void LoadAd(AdRequest request) => Load(request);
+    }
+
+    public class RewardBasedVideoAd : FullScreenAd
+    {
+        RewardBasedVideoAd() : base("rewarded video") { }
+
+        public static RewardBasedVideoAd Instance { get; } = new RewardBasedVideoAd();
+
+        public void LoadAd(AdRequest request, string adUnitId)
+        {
+            this.adUnitId = adUnitId;
+            Load(request);
+        }
+    }
 }

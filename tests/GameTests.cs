@@ -206,4 +206,46 @@ public class GameTests
             Assert.Equal((true, blood), (animation.IsPlaying(clips[clip].name), Engine.Objects.Count(o => o.name == "blood(Clone)")));
         }
     }
+
+    [Fact]
+    public void MenuRequestsOneTopBannerAndItsAdManagerOutlivesTheLevel()
+    {
+        Host.Start();
+        var banner = Assert.Single(Engine.Output, line => line.StartsWith("ad: banner"));
+        Assert.Equal((true, true), (banner.Contains("at Top"), banner.Contains("[TEST_DEVICE_ID]")));
+        var manager = Find<AdManager>("AdManager");
+        Assert.Same(manager, AdManager.Instance);
+        Host.Tap("Button_1");
+        Host.Wait(0.1f);
+        Assert.Equal((true, manager), (Shown("AdManager"), AdManager.Instance));
+    }
+
+    [Fact]
+    public void RandomAdShowsSevenInterstitialsThenARewardedVideo()
+    {
+        EnterLevel(1);
+        Host.Wait(0.1f);
+        var panels = Find<gamePanelControl>("Game");
+        for (int count = 1; count <= 8; count++)
+        {
+            Assert.Equal(count, PlayerPrefs.GetInt("AdCount"));
+            Engine.Output.Clear();
+            panels.RandomAd();
+            var shown = count < 8 ? "ad: interstitial PUT_YOUR_INTERSTITIAL shown" : "ad: rewarded video PUT_YOUR_REWARDED_VIDEO shown";
+            Host.Wait(0.86f);
+            Assert.Equal(count == 8, Engine.Output.Contains(shown));
+            Host.Wait(0.06f);
+            Assert.Equal(shown, Assert.Single(Engine.Output, line => line.EndsWith(" shown")));
+        }
+        Assert.Equal(9, PlayerPrefs.GetInt("AdCount"));
+    }
+
+    [Fact]
+    public void StoreButtonShowsARewardedVideo()
+    {
+        Host.Start();
+        Engine.Output.Clear();
+        Host.Tap("ButtonStore");
+        Assert.Equal(new[] { "print: Store button click", "ad: rewarded video PUT_YOUR_REWARDED_VIDEO shown" }, Engine.Output.Take(2));
+    }
 }
