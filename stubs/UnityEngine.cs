@@ -44,17 +44,17 @@ namespace UnityEngine
             Time.deltaTime = (float)sinceLoad - before;
             Time.time += Time.deltaTime;
             frameCount++;
-            foreach (var behaviour in Live().Where(b => !b.awoken).ToList())
+            foreach (var behaviour in Live<MonoBehaviour>().Where(b => !b.awoken).ToList())
             {
                 behaviour.awoken = true;
                 behaviour.Call("Awake");
             }
-            foreach (var behaviour in Live().Where(b => !b.started).ToList())
+            foreach (var behaviour in Live<MonoBehaviour>().Where(b => !b.started).ToList())
             {
                 behaviour.started = true;
                 behaviour.Call("Start");
             }
-            foreach (var behaviour in Live().ToList())
+            foreach (var behaviour in Live<MonoBehaviour>().ToList())
                 if (!behaviour.destroyed && behaviour.gameObject.activeInHierarchy)
                     behaviour.Call("Update");
             foreach (var due in pending.Where(p => p.frame < frameCount && p.due <= Time.time).ToList())
@@ -66,8 +66,8 @@ namespace UnityEngine
             Input.down = null;
         }
 
-        static IEnumerable<MonoBehaviour> Live() =>
-            Objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<MonoBehaviour>());
+        /// <summary>The components of type T on objects active in the hierarchy.</summary>
+        internal static IEnumerable<T> Live<T>() => Objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<T>());
 
         internal static void Later(MonoBehaviour owner, float seconds, Action run) =>
             pending.Add((owner, frameCount, Time.time + seconds, run));
@@ -414,8 +414,7 @@ namespace UnityEngine
             var position = transform.position + motion;
             position.y = Math.Max(position.y, 0);
             transform.position = position;
-            var colliders = Engine.Objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<Collider>());
-            foreach (var other in colliders.Where(c => c != this).ToList())
+            foreach (var other in Engine.Live<Collider>().Where(c => c != this).ToList())
             {
                 if ((other.transform.position - position).magnitude > radius + other.radius)
                     reached.Remove(other);
