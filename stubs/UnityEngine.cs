@@ -66,8 +66,11 @@ namespace UnityEngine
             Input.down = null;
         }
 
+        /// <summary>The objects active in the hierarchy.</summary>
+        internal static IEnumerable<GameObject> Active => Objects.Where(o => o.activeInHierarchy);
+
         /// <summary>The components of type T on objects active in the hierarchy.</summary>
-        internal static IEnumerable<T> Live<T>() => Objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<T>());
+        internal static IEnumerable<T> Live<T>() => Active.SelectMany(o => o.components.OfType<T>());
 
         internal static void Later(MonoBehaviour owner, float seconds, Action run) =>
             pending.Add((owner, frameCount, Time.time + seconds, run));
@@ -147,17 +150,15 @@ namespace UnityEngine
         public static GameObject Find(string name)
         {
             var path = name.Split('/');
-            var found = Live.FirstOrDefault(o => o.name == path[0]);
+            var found = Engine.Active.FirstOrDefault(o => o.name == path[0]);
             foreach (var part in path.Skip(1))
                 found = found?.transform.Find(part)?.gameObject;
             return found != null && found.activeInHierarchy ? found : null;
         }
 
-        public static GameObject FindWithTag(string tag) => Live.FirstOrDefault(o => o.tag == tag);
+        public static GameObject FindWithTag(string tag) => Engine.Active.FirstOrDefault(o => o.tag == tag);
 
-        public static GameObject[] FindGameObjectsWithTag(string tag) => Live.Where(o => o.tag == tag).ToArray();
-
-        static IEnumerable<GameObject> Live => Engine.Objects.Where(o => o.activeInHierarchy);
+        public static GameObject[] FindGameObjectsWithTag(string tag) => Engine.Active.Where(o => o.tag == tag).ToArray();
 
         internal void Destroy()
         {
