@@ -98,12 +98,6 @@ namespace UnityEngine
             var copy = new GameObject(source.name + "(Clone)") { tag = source.tag };
             copy.SetActive(source.activeSelf);
             copy.transform.position = position;
-            foreach (var component in source.components.Where(c => !(c is Transform)))
-            {
-                var clone = (Component)component.MemberwiseClone();
-                clone.gameObject = copy;
-                copy.components.Add(clone);
-            }
             return copy;
         }
     }
