@@ -114,9 +114,9 @@ public class PlayerControls : MonoBehaviour {
 		} 
 		else {
 			animationClipName = "Jump";
-			// Queued again every frame while jumping. The first call to fire clears isJump 0.2 s
-			// before the Jump clip ends.
-			Invoke ("jumpFinish", GetComponent<Animation>().GetClip ("Jump").length - 0.2f);
+			// Queued once per jump. It clears isJump 0.2 s before the Jump clip ends.
+			if (!IsInvoking ("jumpFinish"))
+				Invoke ("jumpFinish", GetComponent<Animation>().GetClip ("Jump").length - 0.2f);
 		}
 
 

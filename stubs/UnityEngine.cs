@@ -17,7 +17,8 @@ namespace UnityEngine
         public static readonly Dictionary<string, Action> Scenes = new Dictionary<string, Action>();
         public static readonly List<GameObject> Objects = new List<GameObject>();
         public static readonly List<string> Output = new List<string>();
-        static readonly List<(MonoBehaviour owner, int frame, float due, Action run)> pending = new List<(MonoBehaviour, int, float, Action)>();
+        static readonly List<(MonoBehaviour owner, string method, int frame, float due, Action run)> pending =
+            new List<(MonoBehaviour, string, int, float, Action)>();
         static int frameCount;
         internal static double sinceLoad;
 
@@ -72,8 +73,10 @@ namespace UnityEngine
         /// <summary>The components of type T on objects active in the hierarchy.</summary>
         internal static IEnumerable<T> Live<T>() => Active.SelectMany(o => o.components.OfType<T>());
 
-        internal static void Later(MonoBehaviour owner, float seconds, Action run) =>
-            pending.Add((owner, frameCount, Time.time + seconds, run));
+        internal static void Later(MonoBehaviour owner, float seconds, Action run, string method = null) =>
+            pending.Add((owner, method, frameCount, Time.time + seconds, run));
+
+        internal static bool Invoking(MonoBehaviour owner, string method) => pending.Any(p => p.owner == owner && p.method == method);
 
         internal static void Resume(MonoBehaviour owner, IEnumerator routine)
         {
@@ -177,7 +180,9 @@ namespace UnityEngine
 
         public void print(object message) => Engine.Output.Add("print: " + message);
 
-        public void Invoke(string methodName, float time) => Engine.Later(this, time, () => Call(methodName));
+        public void Invoke(string methodName, float time) => Engine.Later(this, time, () => Call(methodName), methodName);
+
+        public bool IsInvoking(string methodName) => Engine.Invoking(this, methodName);
 
         public void StartCoroutine(IEnumerator routine) => Engine.Resume(this, routine);
 

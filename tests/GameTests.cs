@@ -152,11 +152,15 @@ public class GameTests
         Check(0, -1, "Tarsus", 1.5f);
 
         Host.Stick(0, 0);
+        player.GetComponent<Animation>().GetClip("Jump").length = 1.5f;
         Host.Tap("ButtonJump");
         Host.Wait(0.3f);
         Assert.Equal(("Jump", true), (player.animationClipName, player.transform.position.y > 0));
         Host.Wait(2);
         Assert.Equal(("Idlle", 0f), (player.animationClipName, player.transform.position.y));
+        Host.Tap("ButtonJump");
+        Host.Wait(0.3f);
+        Assert.Equal(("Jump", true), (player.animationClipName, player.transform.position.y > 0));
     }
 
     [Fact]
