@@ -49,7 +49,7 @@ public static class Host
     /// <summary>What the screen shows, and the sounds, ads and prints since the last call.</summary>
     public static string Screen()
     {
-        var shown = Engine.Objects.Where(o => o.activeInHierarchy).ToList();
+        var shown = Engine.Active.ToList();
         var texts = shown.Select(o => o.GetComponent<Text>()).Where(t => t).Select(t => $"{t.name}=\"{t.text}\"");
         var buttons = shown.Select(o => o.GetComponent<Button>()).Where(b => b).Select(b =>
         {

@@ -68,7 +68,7 @@ namespace UnityEngine
         }
 
         /// <summary>The objects active in the hierarchy.</summary>
-        internal static IEnumerable<GameObject> Active => Objects.Where(o => o.activeInHierarchy);
+        public static IEnumerable<GameObject> Active => Objects.Where(o => o.activeInHierarchy);
 
         /// <summary>The components of type T on objects active in the hierarchy.</summary>
         internal static IEnumerable<T> Live<T>() => Active.SelectMany(o => o.components.OfType<T>());
