@@ -12,7 +12,7 @@ public class GameScript : MonoBehaviour
    
     private bool isUpdate = true;
     
-    public GameScript.controlVariable cntrl;
+    public controlVariable cntrl;
     public GameObject finishImage;
 
     public GameObject controlObj;
@@ -33,7 +33,7 @@ public class GameScript : MonoBehaviour
         levelCount = PlayerPrefs.GetInt("openLevelId", 1);
         // Scene "Level_5" gives 5*10+20 = 70 seconds. Scene names need a number after the
         // underscore.
-        gameTime = (int.Parse(Application.loadedLevelName.Split('_')[1].ToString()) *10) + 20 ;
+        gameTime = (int.Parse(Application.loadedLevelName.Split('_')[1]) *10) + 20 ;
     }
     
     void Start()

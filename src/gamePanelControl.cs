@@ -18,7 +18,7 @@ public class gamePanelControl : MonoBehaviour {
 
 		// The scene name needs an underscore, e.g. "Level_3" shows "Level 3". Without one the
 		// index throws.
-		GameMain_Text_Level.text = "Level " + Application.loadedLevelName.Split ('_') [1].ToString();
+		GameMain_Text_Level.text = "Level " + Application.loadedLevelName.Split ('_') [1];
 		GameFinish_Text_Level.text = GameMain_Text_Level.text;
 
 		panelOpen (0);
