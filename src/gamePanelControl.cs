@@ -77,8 +77,8 @@ public class gamePanelControl : MonoBehaviour {
 		AdManager.Instance.ShowRewardedVideo ();
 	}
 
-	IEnumerator WaitAndShow(float v){
-		yield return new WaitForSeconds (v);
+	IEnumerator WaitAndShow(float seconds){
+		yield return new WaitForSeconds (seconds);
 		AdManager.Instance.ShowInterstitial ();
 	}
 }
